@@ -1,0 +1,37 @@
+using UnityEngine;
+using Assets.Scripts.Models;
+using System;
+
+/// <summary>
+/// Copies saved PlayerPrefs settings into MyStaticObject.
+/// </summary>
+public class SystemManager : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Runs every frame, so any value written straight to MyStaticObject for these settings is
+        // replaced from PlayerPrefs on the next frame.
+        LoadSetting();
+    }
+
+    public void LoadSetting()
+    {
+        int languageTypeInt = PlayerPrefs.GetInt("LanguageType", 0);
+        // Enum.ToObject accepts any int, so a stored number with no matching LanguageType still
+        // becomes an enum value without throwing.
+        MyStaticObject.CurrentLanguageType = (LanguageType)Enum.ToObject(typeof(LanguageType), languageTypeInt);
+
+        int compTargetPlanetInt = PlayerPrefs.GetInt("LanguageType", 0);
+        MyStaticObject.CurrentCompTargetType = (ComparisonTargetType)Enum.ToObject(typeof(ComparisonTargetType), compTargetPlanetInt);
+
+        // Falls back to a sensitivity of 1.0 when nothing has been saved.
+        MyStaticObject.ZoomSensitivity = PlayerPrefs.GetFloat("ZoomSensitivity", 1.0f);
+    }
+}
