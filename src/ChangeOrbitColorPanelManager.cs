@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.ExoplanetData;
 
 /// <summary>
 /// Pop-up panel for choosing one orbit's colour. It tracks the list item being edited and the

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.ExoplanetData;
 
 /// <summary>
 /// Container for the size comparison. It has no behaviour yet.

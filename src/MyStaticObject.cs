@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Scripts.Models;
 
 /// <summary>
 /// Global state shared across scenes: constants, settings, and the single instance of each panel,

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Scripts.Models;
-using Assets.Scripts.ExoplanetData;
 
 /// <summary>
 /// List row for one star: shows the star's name and its planet count, and keeps the StarData so the

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using Assets.Scripts.ExoplanetData;
 
 /// <summary>
 /// Detail panel for a single planet: mass shown on a tilting balance, radius shown as scaled discs,
