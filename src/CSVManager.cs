@@ -160,7 +160,7 @@ public class CSVManager
             }
 
             // 最後の符号を取り除いて、改行を加える
-            str += itemValues.TrimEnd(',') + "\n";
+            str += itemValues.Remove(itemValues.Length - 1) + "\n";
         }
 
         // 保存先のフォルダのパス
