@@ -92,6 +92,8 @@ public class HabitableZoneManager : MonoBehaviour {
      */
     public void SetHabitableZoneColor(Color hzColor)
     {
+        // material hands this zone its own copy, so each system keeps its colour.
+        GetComponent<MeshRenderer>().material.color = hzColor;
     }
 
     /*

@@ -64,8 +64,6 @@ public class PlanetStatusViewer : MonoBehaviour
     private readonly Vector2 StartAncherMax = new Vector2(1, -0.01f);
     private readonly Vector2 PlanetPanelGapPod = new Vector2(0, -0.1f);
 
-    private bool isComparedToJupiter = true;
-
     // Use this for initialization
     void Awake()
     {
@@ -328,14 +326,11 @@ public class PlanetStatusViewer : MonoBehaviour
     }
 
     /// <summary>
-    /// isComparedToJupiter is flipped here, but the rendering reads
-    /// MyStaticObject.CurrentCompTargetType instead.
+    /// Switches the comparison target between Jupiter and Earth, as the dropdown does.
     /// </summary>
     public void OnClickChangeComparedTarget()
     {
-        this.isComparedToJupiter = !this.isComparedToJupiter;
-
-        this.SetPlanetDate(this.planetData);
+        this.ChangedValue4ComparisonTarget(MyStaticObject.CurrentCompTargetType == ComparisonTargetType.Jupiter ? 1 : 0);
     }
 
     public void ChangedValue4ComparisonTarget(int num)

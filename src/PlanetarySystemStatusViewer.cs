@@ -116,6 +116,7 @@ public class PlanetarySystemStatusViewer : MonoBehaviour
 
         this.starData = starData;
         planetarySystemNameText.text = starData.name;
+        planetCountText.text = starData.planets.Count.ToString();
 
         // The old animation is stopped before a known mass sets the angle, else it would keep
         // overwriting it.

@@ -246,8 +246,7 @@ public class SearchPlanetarySystem : MonoBehaviour
     }
 
     /// <summary>
-    /// maxPage is only recalculated in RunSearch. The sort handlers do not reset currentPage, yet
-    /// they redraw page 0, so the page label can disagree with the panels shown.
+    /// maxPage is only recalculated in RunSearch; the sort handlers keep the result count.
     /// </summary>
     public void OnClickNextResultButton()
     {
@@ -274,7 +273,7 @@ public class SearchPlanetarySystem : MonoBehaviour
         this.searchStarDataList.Sort((StarData a, StarData b) => (string.Compare(a.name, b.name)));
 
         // リストの初期表示
-        this.InitSearchResultPanel(0);
+        this.ViewFirstPage();
     }
 
     public void OnDescendingSortAlphabetButton()
@@ -282,7 +281,7 @@ public class SearchPlanetarySystem : MonoBehaviour
         this.searchStarDataList.Sort((StarData a, StarData b) => (string.Compare(b.name, a.name)));
 
         // リストの初期表示
-        this.InitSearchResultPanel(0);
+        this.ViewFirstPage();
     }
 
     public void OnAscendingSortPlnetCountButton()
@@ -290,7 +289,7 @@ public class SearchPlanetarySystem : MonoBehaviour
         this.searchStarDataList.Sort((StarData a, StarData b) => (this.SortPlanetCount(a, b, true)));
 
         // リストの初期表示
-        this.InitSearchResultPanel(0);
+        this.ViewFirstPage();
     }
 
     public void OnDescendingSortPlnetCountButton()
@@ -300,7 +299,7 @@ public class SearchPlanetarySystem : MonoBehaviour
         this.searchStarDataList.Sort((StarData a, StarData b) => (this.SortPlanetCount(b, a, false)));
 
         // リストの初期表示
-        this.InitSearchResultPanel(0);
+        this.ViewFirstPage();
     }
 
     public void OnAscendingSortMassButton()
@@ -308,7 +307,7 @@ public class SearchPlanetarySystem : MonoBehaviour
         this.searchStarDataList.Sort((StarData a, StarData b) => (this.SortMass(a, b, true)));
 
         // リストの初期表示
-        this.InitSearchResultPanel(0);
+        this.ViewFirstPage();
     }
 
     public void OnDescendingSortMassButton()
@@ -316,7 +315,7 @@ public class SearchPlanetarySystem : MonoBehaviour
         this.searchStarDataList.Sort((StarData a, StarData b) => (this.SortMass(b, a, false)));
 
         // リストの初期表示
-        this.InitSearchResultPanel(0);
+        this.ViewFirstPage();
     }
 
     public void OnAscendingSortRadiusButton()
@@ -324,7 +323,7 @@ public class SearchPlanetarySystem : MonoBehaviour
         this.searchStarDataList.Sort((StarData a, StarData b) => (this.SortRadius(a, b, true)));
 
         // リストの初期表示
-        this.InitSearchResultPanel(0);
+        this.ViewFirstPage();
     }
     
     public void OnDescendingSortRadiusButton()
@@ -332,6 +331,16 @@ public class SearchPlanetarySystem : MonoBehaviour
         this.searchStarDataList.Sort((StarData a, StarData b) => (this.SortRadius(b, a, false)));
 
         // リストの初期表示
+        this.ViewFirstPage();
+    }
+
+    /// <summary>
+    /// After a sort: page 0 again, its label and its rows.
+    /// </summary>
+    private void ViewFirstPage()
+    {
+        this.currentPage = 0;
+        this.RefreshSearchResultText();
         this.InitSearchResultPanel(0);
     }
 

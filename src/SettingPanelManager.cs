@@ -103,6 +103,11 @@ public class SettingPanelManager : MonoBehaviour
 
     public void OnClickDecideButton()
     {
+        // Saved under the keys that SystemManager.LoadSetting reads at the next start.
+        PlayerPrefs.SetInt("LanguageType", (int)MyStaticObject.CurrentLanguageType);
+        PlayerPrefs.SetInt("ComparisonTargetType", (int)MyStaticObject.CurrentCompTargetType);
+        PlayerPrefs.SetFloat("ZoomSensitivity", MyStaticObject.ZoomSensitivity);
+
         this.SetIsActive(false);
     }
 

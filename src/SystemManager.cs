@@ -9,15 +9,14 @@ public class SystemManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        // Loaded once, when the scene starts; the settings panel changes the values after that.
+        LoadSetting();
     }
 
     // Update is called once per frame
     void Update()
     {
-        // Runs every frame, so any value written straight to MyStaticObject for these settings is
-        // replaced from PlayerPrefs on the next frame.
-        LoadSetting();
+
     }
 
     public void LoadSetting()
@@ -27,7 +26,7 @@ public class SystemManager : MonoBehaviour
         // becomes an enum value without throwing.
         MyStaticObject.CurrentLanguageType = (LanguageType)Enum.ToObject(typeof(LanguageType), languageTypeInt);
 
-        int compTargetPlanetInt = PlayerPrefs.GetInt("LanguageType", 0);
+        int compTargetPlanetInt = PlayerPrefs.GetInt("ComparisonTargetType", 0);
         MyStaticObject.CurrentCompTargetType = (ComparisonTargetType)Enum.ToObject(typeof(ComparisonTargetType), compTargetPlanetInt);
 
         // Falls back to a sensitivity of 1.0 when nothing has been saved.

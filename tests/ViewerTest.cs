@@ -44,4 +44,38 @@ public abstract class ViewerTest
     {
         return GameObject.Find(name) != null;
     }
+
+    /// <summary>
+    /// The text of a child of an active object, such as a button's Label or a row's NameText.
+    /// </summary>
+    protected static string TextIn(string name, string child = "Label")
+    {
+        return Child(Host.Find(name), child).GetComponent<Text>().text;
+    }
+
+    /// <summary>
+    /// A descendant by name, hidden ones included.
+    /// </summary>
+    protected static GameObject Child(GameObject g, string name)
+    {
+        for (int i = 0; i < g.transform.childCount; i++)
+        {
+            GameObject c = g.transform.GetChild(i).gameObject;
+            GameObject found = c.name == name ? c : Child(c, name);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Searches a system by name and adds the first result to the orbit list.
+    /// </summary>
+    protected void AddSystem(string name)
+    {
+        Run("click SearchButton", "click RefineButton", "type NameField " + name, "click RefineDecideButton",
+            "click SearchResultPanel(Clone)#1", "click AddButton", "click SearchCloseButton");
+    }
 }
