@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -20,6 +21,162 @@ public class JobTests : ViewerTest
         Run(lines);
         Console.SetOut(before);
         return console.ToString();
+    }
+
+    private static float Degrees(Vector3 p)
+    {
+        return (float)(Math.Atan2(p.z, p.x) * 180.0 / Math.PI);
+    }
+
+    [Fact]
+    public void Catalogue()
+    {
+        List<StarData> stars = MyStaticObject.StaticExoplanetData.starDatas;
+        Assert.Equal(31, stars.Count);
+        Assert.Equal("Sun", stars[0].name);
+        Assert.Equal(8, stars[0].planets.Count);
+        StarData gj581 = stars.Find(s => s.name == "GJ 581");
+        Assert.Equal(new[] { "GJ 581 b", "GJ 581 c", "GJ 581 e", "GJ 581 d" }, gj581.planets.ConvertAll(p => p.name));
+        Assert.Equal(0.31f, gj581.mass);
+        StarData ogle = stars.Find(s => s.name == "OGLE-2005-BLG-390L");
+        Assert.Equal(-1f, ogle.radius);
+        Assert.Equal(-1f, ogle.surfaceTemp);
+        Assert.Equal(-1f, ogle.planets[0].eccentricity);
+        Assert.Equal("2005", ogle.planets[0].discovered);
+    }
+
+    [Fact]
+    public void CsvFiles()
+    {
+        CSVManager csv = new CSVManager();
+        List<string> keys = new List<string> { "name", "note", "count" };
+        List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>
+        {
+            new Dictionary<string, string> { { "name", "Kepler-11" }, { "note", "\"six, \"\"packed\"\"\"" }, { "count", "6" } },
+            new Dictionary<string, string> { { "name", "Sun" } },
+        };
+
+        csv.PathSaveCSV(rows, keys, "TestData", "rows.csv");
+        List<Dictionary<string, string>> loaded = csv.PathLoadCSV("TestData", "rows.csv");
+
+        Assert.Equal(2, loaded.Count);
+        Assert.Equal("Kepler-11", loaded[0]["name"]);
+        Assert.Equal("six, \"packed\"", loaded[0]["note"]);
+        Assert.Equal("6", loaded[0]["count"]);
+        Assert.Equal("", loaded[1]["count"]);
+        Assert.Equal(14, csv.ResourcesLoadCSV("CSV/solar_system").Count);
+
+        StringWriter log = new StringWriter();
+        TextWriter before = Console.Error;
+        Console.SetError(log);
+        csv.viewCsvDicList(loaded, keys);
+        Console.SetError(before);
+        Assert.Contains("0 name : Kepler-11", log.ToString());
+    }
+
+    [Fact]
+    public void SolarSystem()
+    {
+        GameObject sun = Host.Find("Sun");
+        StarSystem solar = sun.GetComponent<StarSystem>();
+        Assert.Equal(13, solar.GetStarData().planets.Count);
+        Assert.Equal(Color.white, Line(Child(sun, "Mars")).startColor);
+        Assert.Equal(new Color(0.5f, 0.5f, 0.5f), Line(Child(sun, "Pluto")).startColor);
+        Run("click OrbitListButton");
+        Assert.Equal("Sun", TextIn("SolarSystemItem", "NameText"));
+
+        SetField(solar, "starName", "Kepler-90");
+        solar.loadStarSystem();
+        Assert.Equal("Kepler-90", solar.GetStarData().name);
+    }
+
+    [Fact]
+    public void Orbits()
+    {
+        GameObject earth = Child(Host.Find("Sun"), "Earth");
+        LineRenderer line = Line(earth);
+        Assert.Equal(362, line.positionCount);
+        Assert.Equal(1.1f, line.GetPosition(90).z, 2);
+        Transform planet = Child(earth, "Planet").transform;
+        Assert.Equal("Earth", Child(earth, "PlanetNameText").GetComponent<Text>().text);
+        Assert.Equal(Color.white, Child(earth, "PlanetNameText").GetComponent<Text>().color);
+
+        Run("type YearPerSecondField 0.5");
+        float start = Degrees(planet.localPosition);
+        Run("wait 0.5");
+        Assert.Equal(90f, (Degrees(planet.localPosition) - start + 360f) % 360f, 0);
+
+        // The label turns to the camera.
+        Transform label = Child(earth, "NameRoot").transform;
+        Vector3 toCamera = Host.Find("Main Camera").transform.position - label.position;
+        Vector3 facing = label.rotation * new Vector3(0f, 0f, 1f);
+        Assert.Equal(1f, (facing.x * toCamera.x + facing.y * toCamera.y + facing.z * toCamera.z) / toCamera.magnitude, 3);
+    }
+
+    [Fact]
+    public void TimeScale()
+    {
+        Assert.Equal("0.01", Get<InputField>("YearPerSecondField").text);
+        Run("type YearPerSecondField 2");
+        Assert.Equal(2f, MyStaticObject.YearPerSecond);
+        Assert.Equal("730.48", Get<InputField>("DayPerSecondField").text);
+        Run("type DayPerSecondField 182.62125");
+        Assert.Equal(0.5f, MyStaticObject.YearPerSecond, 4);
+        Assert.Equal("0.50", Get<InputField>("YearPerSecondField").text);
+    }
+
+    [Fact]
+    public void Camera()
+    {
+        Transform cam = Host.Find("Main Camera").transform;
+        Transform earth = Child(Host.Find("Sun"), "Earth").transform;
+        Assert.Equal(-3.16f, cam.localPosition.z, 2);
+        Run("scroll -1");
+        Assert.Equal(-1000f, cam.localPosition.z, 0);
+        Assert.Equal(16f, Child(earth.gameObject, "Planet").transform.localScale.x, 2);
+        Assert.Equal(4f, Line(earth.gameObject).startWidth, 2);
+        Run("scroll 0.5");
+        Assert.Equal(-31.6f, cam.localPosition.z, 1);
+
+        Transform pivot = Host.Find("CameraPivot").transform;
+        Run("drag 0.1 5");
+        Assert.Equal(28.5f, pivot.localEulerAngles.y, 1);
+        Assert.Equal(300f, pivot.localEulerAngles.x, 1);
+
+        // The search, orbit list and settings panels hold the camera.
+        foreach (string open in new[] { "click SearchButton", "click OrbitListButton", "click SettingButton" })
+        {
+            Run(open, "scroll 1", "drag 1 0");
+            Assert.Equal(-31.6f, cam.localPosition.z, 1);
+            Assert.Equal(28.5f, pivot.localEulerAngles.y, 1);
+            Run("click SearchCloseButton", "click OrbitListCloseButton", "click SettingCloseButton");
+        }
+    }
+
+    [Fact]
+    public void StartDialogs()
+    {
+        Run("click OKButton1");
+        // The first dialog closes to its closed anchors as the second opens.
+        Assert.Equal(Vector2.zero, Get<RectTransform>("StartDialog1").anchorMax);
+        Assert.Equal(new Vector2(1f, 1f), Get<RectTransform>("StartDialog2").anchorMax);
+        Run("click OKButton2");
+        Assert.False(Shown("StartDialogPanel"));
+    }
+
+    [Fact]
+    public void MainMenu()
+    {
+        Run("click SearchButton");
+        Assert.True(Shown("SearchPanel"));
+        Run("click OrbitListButton");
+        Assert.True(Shown("OrbitListPanel"));
+        Run("click SettingButton");
+        Assert.True(Shown("SettingPanel"));
+        Run("click ViewerButton");
+        Assert.False(Shown("MainMenuPanel"));
+        Run("click MainMenuButton");
+        Assert.True(Shown("MainMenuPanel"));
     }
 
     [Fact]
@@ -64,7 +221,9 @@ public class JobTests : ViewerTest
         Assert.Equal("TRAPPIST-1 をリストへ追加しました。", TextOf("DialogText"));
         Assert.Equal("リストから外す", TextOf("AddButtonText"));
         Assert.True(Shown("AddedMark"));
-        Run("click AddButton");
+        Run("click RefineButton", "click RefineDecideButton");
+        Assert.True(Shown("AddedMark"));
+        Run("click SearchResultPanel(Clone)#1", "click AddButton");
         Assert.Equal("リストから外しました。", TextOf("DialogText"));
         Assert.False(Shown("AddedMark"));
 
@@ -97,6 +256,34 @@ public class JobTests : ViewerTest
     }
 
     [Fact]
+    public void OrbitList()
+    {
+        Run("click OrbitListButton");
+        Assert.True(Shown("OrbitListPanel"));
+        Run("click OrbitListCloseButton");
+        Assert.False(Shown("OrbitListPanel"));
+
+        AddSystem("TRAPPIST");
+        Run("click OrbitListButton");
+        Assert.Equal("TRAPPIST-1", TextIn("OrbitListItem(Clone)", "NameText"));
+        Assert.Equal(new Color(1f, 0f, 0f), Get<Image>("ColorImage").color);
+        Assert.Equal(7, Host.Find("TRAPPIST-1").GetComponent<StarSystem>().GetStarData().planets.Count);
+
+        Run("toggle VisibleToggle off");
+        Assert.False(Shown("TRAPPIST-1"));
+        Run("toggle VisibleToggle on");
+        Assert.True(Shown("TRAPPIST-1"));
+
+        Run("click SelectButton");
+        Assert.Equal("TRAPPIST-1", TextOf("SystemNameText"));
+        Assert.Equal("リストから外す", TextOf("AddButtonText"));
+
+        Run("click RemoveButton");
+        Assert.False(Shown("TRAPPIST-1"));
+        Assert.False(Shown("OrbitListItem(Clone)"));
+    }
+
+    [Fact]
     public void OrbitColour()
     {
         AddSystem("TRAPPIST");
@@ -125,6 +312,45 @@ public class JobTests : ViewerTest
     }
 
     [Fact]
+    public void HabitableZone()
+    {
+        AddSystem("TRAPPIST");
+        AddSystem("Kepler-90");
+        AddSystem("KELT");
+        Run("click OrbitListButton");
+        Assert.False(Child(Host.Find("OrbitListItem(Clone)#3"), "HZToggle").activeSelf);
+
+        Run("toggle HZToggle#1 on");
+        GameObject zone = Child(Host.Find("TRAPPIST-1"), "HabitableZone");
+        Assert.True(zone.activeInHierarchy);
+        Assert.Equal(722, zone.GetComponent<MeshFilter>().mesh.vertices.Length);
+        Assert.Equal("TRAPPIST-1", TextOf("HZNameText"));
+        Assert.Equal(new Color(1f, 0f, 0f), Get<Image>("HZColorImage").color);
+
+        // A shown zone takes its system's new colour on the operator too.
+        Run("click ColorButton#1", "click CyanSwatch", "click ColorDecideButton");
+        Assert.Equal(new Color(0f, 1f, 1f), Get<Image>("HZColorImage").color);
+
+        Run("toggle HZToggle#2 on");
+        Assert.False(zone.activeInHierarchy);
+        Assert.False(Get<Toggle>("HZToggle#1").isOn);
+        Assert.Equal("Kepler-90", TextOf("HZNameText"));
+
+        Run("toggle HZToggle#2 off");
+        Assert.Equal("NONE", TextOf("HZNameText"));
+        Assert.Equal(Color.black, Get<Image>("HZColorImage").color);
+    }
+
+    [Fact]
+    public void RandomStarSystems()
+    {
+        Assert.True(Shown("55 Cnc"));
+        Run("wait 10");
+        Assert.True(Shown("GJ 876"));
+        Assert.False(Shown("55 Cnc"));
+    }
+
+    [Fact]
     public void Settings()
     {
         Run("click SettingButton", "choose LanguageDropdown 1", "slide ZoomSensitivitySlider 2");
@@ -148,5 +374,43 @@ public class JobTests : ViewerTest
         Assert.Equal("Search", TextIn("SearchButton"));
         Assert.Equal(ComparisonTargetType.Jupiter, MyStaticObject.CurrentCompTargetType);
         Assert.Equal(100f, MyStaticObject.ZoomSensitivity, 2);
+    }
+
+    [Fact]
+    public void DialogWindow()
+    {
+        MyStaticObject.StaticDialogWindow.ViewDialogWindow("Hello");
+        Run("wait 1");
+        Assert.Equal("Hello", TextOf("DialogText"));
+        Run("click DialogCloseButton");
+        Assert.False(Shown("DialogPanel"));
+    }
+
+    [Fact]
+    public void StarListRow()
+    {
+        GameObject row = new GameObject("Row");
+        Text name = new GameObject("Name").AddComponent<Text>();
+        Text count = new GameObject("Count").AddComponent<Text>();
+        ButtonOnOff button = new GameObject("Button").AddComponent<ButtonOnOff>();
+        button.gameObject.AddComponent<Image>();
+        Sprite on = new Sprite();
+        Sprite off = new Sprite();
+        SetField(button, "onImage", on);
+        SetField(button, "offImage", off);
+        NodeStarData node = row.AddComponent<NodeStarData>();
+        SetField(node, "starNameTextUI", name);
+        SetField(node, "planetValueTextUI", count);
+        SetField(node, "buttonOnOff", button);
+
+        node.setNode(MyStaticObject.StaticExoplanetData.starDatas[1]);
+        Run("wait 0.05");
+        Assert.Equal("TRAPPIST-1", name.text);
+        Assert.Equal("7", count.text);
+        Assert.Same(off, button.GetComponent<Image>().sprite);
+        button.PushButton();
+        Assert.Same(off, button.GetComponent<Image>().sprite);
+        Run("wait 0.05");
+        Assert.Same(on, button.GetComponent<Image>().sprite);
     }
 }

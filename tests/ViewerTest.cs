@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -54,6 +55,14 @@ public abstract class ViewerTest
     }
 
     /// <summary>
+    /// Sets a private serialized field, as the inspector would.
+    /// </summary>
+    protected static void SetField(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    /// <summary>
     /// A descendant by name, hidden ones included.
     /// </summary>
     protected static GameObject Child(GameObject g, string name)
@@ -68,6 +77,14 @@ public abstract class ViewerTest
             }
         }
         return null;
+    }
+
+    /// <summary>
+    /// The orbit line of a planetary orbit.
+    /// </summary>
+    protected static LineRenderer Line(GameObject orbit)
+    {
+        return Child(orbit, "PositionCenter").GetComponent<LineRenderer>();
     }
 
     /// <summary>
