@@ -7,11 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class YieldInstruction
-    {
-    }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
@@ -27,7 +23,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
 
@@ -37,7 +33,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed class WaitForEndOfFrame
     {
     }
 
@@ -243,7 +239,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Resumes what waits for this point of the frame: the end of the frame, or else (after the
-        /// Updates) a frame already past its yield and the time it waits for.
+        /// Updates) a frame already past its yield and the time it waits for, less a margin for the
+        /// rounding of the summed steps.
         /// </summary>
         private static void StepCoroutines(bool endOfFrame)
         {
@@ -411,15 +408,13 @@ namespace UnityEngine
             {
                 return value;
             }
-            if (value is Object || value is Delegate)
+            if (value is Delegate d)
             {
-                Delegate d = value as Delegate;
-                object key = d != null ? d.Target : value;
-                if (key == null || !map.TryGetValue(key, out object mapped))
-                {
-                    return value;
-                }
-                return d != null ? Delegate.CreateDelegate(d.GetType(), mapped, d.Method) : mapped;
+                return d.Target != null && map.TryGetValue(d.Target, out object target) ? Delegate.CreateDelegate(d.GetType(), target, d.Method) : d;
+            }
+            if (value is Object)
+            {
+                return map.TryGetValue(value, out object mapped) ? mapped : value;
             }
             if (value is Array array)
             {
