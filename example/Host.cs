@@ -205,6 +205,9 @@ public class Host
         line.Append(mesh != null && mesh.mesh != null ? "  mesh " + mesh.mesh.vertices.Length + " vertices" : "");
         line.Append(renderer != null && orbit == null && renderer.sharedMaterial != null ? "  material " + renderer.sharedMaterial.color : "");
         line.Append(renderer != null ? "  at " + g.transform.localPosition : "");
+        RectTransform rect = g.transform as RectTransform;
+        line.Append(rect != null && !rect.anchorMax.Equals(Vector2.zero) ? string.Format(CultureInfo.InvariantCulture, "  anchors ({0:F2}, {1:F2})-({2:F2}, {3:F2})",
+            rect.anchorMin.x, rect.anchorMin.y, rect.anchorMax.x, rect.anchorMax.y) : "");
         output.WriteLine(line);
         for (int i = 0; i < g.transform.childCount; i++)
         {

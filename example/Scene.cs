@@ -138,8 +138,8 @@ public static class Scene
         PlanetarySystemOrbitListPanel orbitList = UI<PlanetarySystemOrbitListPanel>("OrbitList", canvas);
         Transform ol = Panel(orbitList.transform, "OrbitListPanel", orbitList, "activePanel").transform;
         Caption(ol, "Title", "軌道リスト", "Orbit list");
-        ListContentsManager items = UI<ListContentsManager>("ItemList", ol);
-        Set(items, "panelSetPoint", UI("SetPoint", items.transform));
+        ListContentsManager items = orbitList.gameObject.AddComponent<ListContentsManager>();
+        Set(items, "panelSetPoint", UI("ItemList", ol));
         PlanetarySystemOrbitListItem solarItem = OrbitItem(UI("SolarSystemItem", ol), starSystemPrefab, false);
         Set(solarItem, "isSolarSystem", true);
         Button(ol, "OrbitListCloseButton", orbitList.OnClickCloseButton, "閉じる", "Close");
@@ -193,6 +193,7 @@ public static class Scene
         for (int i = 1; i <= japanese.Length; i++)
         {
             PanelAnimationManager page = Panel(startPanel, "StartDialog" + i, null, null);
+            page.SetPanel(page.gameObject);
             Caption(page.transform, "Text", japanese[i - 1], english[i - 1]);
             Button(page.transform, "OKButton" + i, start.OnClickOKButton, "OK", "OK");
             Button(page.transform, "SkipButton" + i, start.OnClickSkipButton, "スキップ", "Skip");

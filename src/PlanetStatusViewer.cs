@@ -330,7 +330,9 @@ public class PlanetStatusViewer : MonoBehaviour
     /// </summary>
     public void OnClickChangeComparedTarget()
     {
-        this.ChangedValue4ComparisonTarget(MyStaticObject.CurrentCompTargetType == ComparisonTargetType.Jupiter ? 1 : 0);
+        int target = MyStaticObject.CurrentCompTargetType == ComparisonTargetType.Jupiter ? 1 : 0;
+        this.ChangedValue4ComparisonTarget(target);
+        this.compTargetDropdown.value = target;
     }
 
     public void ChangedValue4ComparisonTarget(int num)

@@ -113,6 +113,11 @@ public class PlanetarySystemStatusViewer : MonoBehaviour
     public void SetStarData(StarData starData, bool isSolarSystem, bool isViewFromPlanetSysOrbList)
     {
         SetIsSolarSystem(isSolarSystem);
+        // Opened from the orbit list, no search row belongs to this system.
+        if (isViewFromPlanetSysOrbList)
+        {
+            thisPlanetarySystemSRPanel = null;
+        }
 
         this.starData = starData;
         planetarySystemNameText.text = starData.name;

@@ -71,6 +71,9 @@ public class SettingPanelManager : MonoBehaviour
             // Snapshot is taken each time the panel opens, so Close restores the values as they
             // were at that opening.
             this.SaveTempPreSetting();
+            // The controls show the settings in effect.
+            this.compTargetDropdown.value = (int)MyStaticObject.CurrentCompTargetType;
+            this.ChangedValue4ZoomSensitivity(Mathf.Log10(MyStaticObject.ZoomSensitivity));
 
             // カメラの動きをロック
             MyStaticObject.StaticCameraManager.SetIsActive(false);
@@ -94,8 +97,8 @@ public class SettingPanelManager : MonoBehaviour
 
     public void OnClickCloseButton()
     {
-        // Restores the snapshot before closing. This covers zoom, language and comparison target,
-        // but the zoom label and the dropdown selection are not refreshed here.
+        // Restores the snapshot before closing: zoom, language and comparison target. The controls
+        // follow when the panel opens again.
         this.ReturnPreSetting();
 
         this.SetIsActive(false);

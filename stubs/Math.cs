@@ -218,6 +218,7 @@ namespace UnityEngine
         }
 
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+        public static float Log10(float f) { return (float)Math.Log10(f); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }

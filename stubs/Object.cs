@@ -277,13 +277,16 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Setting the parent keeps the local values.
+        /// Setting the parent keeps the world position, rotation and scale, as Unity's does.
         /// </summary>
         public Transform parent
         {
             get { return parentT; }
             set
             {
+                Vector3 worldPos = position;
+                Quaternion worldRot = rotation;
+                Vector3 worldScl = lossyScale;
                 if (parentT != null)
                 {
                     parentT.children.Remove(this);
@@ -301,6 +304,12 @@ namespace UnityEngine
                 {
                     Engine.roots.Add(gameObject);
                 }
+                Quaternion back = Quaternion.Inverse(value == null ? Quaternion.identity : value.rotation);
+                Vector3 scl = value == null ? Vector3.one : value.lossyScale;
+                Vector3 local = back * (worldPos - (value == null ? Vector3.zero : value.position));
+                localPos = new Vector3(local.x / scl.x, local.y / scl.y, local.z / scl.z);
+                localRot = back * worldRot;
+                localScl = new Vector3(worldScl.x / scl.x, worldScl.y / scl.y, worldScl.z / scl.z);
             }
         }
 

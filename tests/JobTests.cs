@@ -111,6 +111,23 @@ public class JobTests : ViewerTest
         Vector3 toCamera = Host.Find("Main Camera").transform.position - label.position;
         Vector3 facing = label.rotation * new Vector3(0f, 0f, 1f);
         Assert.Equal(1f, (facing.x * toCamera.x + facing.y * toCamera.y + facing.z * toCamera.z) / toCamera.magnitude, 3);
+
+        // The orbits of the edge-on 55 Cnc share its tilt.
+        Transform cnc = Host.Find("55 Cnc").transform;
+        Vector3 up = new Vector3(0f, 1f, 0f);
+        Vector3 normal = cnc.rotation * up;
+        Assert.Equal(1f, normal.z, 3);
+        int orbits = 0;
+        for (int i = 0; i < cnc.childCount; i++)
+        {
+            if (cnc.GetChild(i).GetComponent<PlanetaryOrbit>() != null)
+            {
+                Vector3 orbitNormal = cnc.GetChild(i).rotation * up;
+                Assert.Equal(1f, orbitNormal.x * normal.x + orbitNormal.y * normal.y + orbitNormal.z * normal.z, 3);
+                orbits++;
+            }
+        }
+        Assert.NotEqual(0, orbits);
     }
 
     [Fact]
@@ -157,9 +174,8 @@ public class JobTests : ViewerTest
     public void StartDialogs()
     {
         Run("click OKButton1");
-        // The first dialog closes to its closed anchors as the second opens.
-        Assert.Equal(Vector2.zero, Get<RectTransform>("StartDialog1").anchorMax);
-        Assert.Equal(new Vector2(1f, 1f), Get<RectTransform>("StartDialog2").anchorMax);
+        Assert.False(Shown("StartDialog1"));
+        Assert.True(Shown("StartDialog2"));
         Run("click OKButton2");
         Assert.False(Shown("StartDialogPanel"));
     }
@@ -226,8 +242,12 @@ public class JobTests : ViewerTest
         Run("click SearchResultPanel(Clone)#1", "click AddButton");
         Assert.Equal("リストから外しました。", TextOf("DialogText"));
         Assert.False(Shown("AddedMark"));
-
         Assert.Contains("Open URL: http://exoplanet.eu/catalog/TRAPPIST-1/", Printed("click SystemLinkButton"));
+
+        // Remove in a viewer opened from the orbit list leaves the search rows' marks alone.
+        Run("click RefineButton", "type NameField ", "click RefineDecideButton", "click SearchResultPanel(Clone)#2", "click AddButton",
+            "click SearchResultPanel(Clone)#4", "click AddButton", "click OrbitListButton", "click SelectButton#1", "click AddButton");
+        Assert.True(Child(Host.Find("SearchResultPanel(Clone)#4"), "AddedMark").activeSelf);
     }
 
     [Fact]
@@ -242,15 +262,14 @@ public class JobTests : ViewerTest
         Assert.Equal("165.00", TextIn("PlanetViewerPanel", "PlanetTemperatureText"));
         Assert.True(Shown("JupiterMassImage"));
 
-        Run("choose CompTargetDropdown 1");
+        Run("click ChangeTargetButton");
         Assert.Equal("317.83 M<size=9>E</size>", TextIn("PlanetViewerPanel", "PlanetMassText"));
         Assert.Equal("11.21 R<size=9>E</size>", TextIn("PlanetViewerPanel", "PlanetRadiusText"));
         Assert.True(Shown("EarthMassImage"));
         Assert.False(Shown("JupiterRadiusImage"));
-        Run("click ChangeTargetButton");
+        // The dropdown follows the button.
+        Run("choose CompTargetDropdown 0");
         Assert.Equal("1.00 M<size=9>j</size>", TextIn("PlanetViewerPanel", "PlanetMassText"));
-        Run("click ChangeTargetButton");
-        Assert.Equal("317.83 M<size=9>E</size>", TextIn("PlanetViewerPanel", "PlanetMassText"));
 
         Assert.Contains("Open URL: http://exoplanet.eu/catalog/Jupiter/", Printed("click PlanetLinkButton"));
     }
@@ -281,6 +300,15 @@ public class JobTests : ViewerTest
         Run("click RemoveButton");
         Assert.False(Shown("TRAPPIST-1"));
         Assert.False(Shown("OrbitListItem(Clone)"));
+
+        // Rows added while the list is closed stand one under another.
+        Run("click OrbitListCloseButton");
+        AddSystem("Kepler-90");
+        AddSystem("KELT");
+        Run("click OrbitListButton");
+        Assert.Equal("Kepler-90", TextIn("OrbitListItem(Clone)#1", "NameText"));
+        Assert.Equal(new Vector2(1f, 0.79f), Get<RectTransform>("OrbitListItem(Clone)#1").anchorMax);
+        Assert.Equal(new Vector2(1f, 0.68f), Get<RectTransform>("OrbitListItem(Clone)#2").anchorMax);
     }
 
     [Fact]
@@ -353,27 +381,34 @@ public class JobTests : ViewerTest
     [Fact]
     public void Settings()
     {
-        Run("click SettingButton", "choose LanguageDropdown 1", "slide ZoomSensitivitySlider 2");
+        Run("click SettingButton", "choose LanguageDropdown 1", "slide ZoomSensitivitySlider 1");
         Assert.Equal("Search", TextIn("SearchButton"));
         Assert.Equal("Jupiter", TextIn("SettingCompTargetDropdown"));
-        Assert.Equal("100", TextOf("ZoomSensitivityText"));
+        Assert.Equal("10.0", TextOf("ZoomSensitivityText"));
         Run("click SettingDecideButton");
 
-        // The next start loads what was decided.
+        // The next start loads what was decided, and the panel shows it.
         Scene.Start();
         Run("wait 0.1");
         Assert.Equal("Search", TextIn("SearchButton"));
         Assert.Equal(ComparisonTargetType.Jupiter, MyStaticObject.CurrentCompTargetType);
-        Assert.Equal(100f, MyStaticObject.ZoomSensitivity, 2);
+        Assert.Equal(10f, MyStaticObject.ZoomSensitivity, 2);
+        Run("click SettingButton");
+        Assert.Equal("10.0", TextOf("ZoomSensitivityText"));
 
-        // Close restores the values of the moment the panel opened.
-        Run("click SettingButton", "choose LanguageDropdown 0", "choose SettingCompTargetDropdown 1", "slide ZoomSensitivitySlider 0");
+        // Close restores the values of the moment the panel opened, and the controls show them.
+        Run("choose LanguageDropdown 0", "choose SettingCompTargetDropdown 1", "slide ZoomSensitivitySlider 0.5");
         Assert.Equal("検索", TextIn("SearchButton"));
         Assert.Equal(ComparisonTargetType.Earth, MyStaticObject.CurrentCompTargetType);
         Run("click SettingCloseButton");
         Assert.Equal("Search", TextIn("SearchButton"));
         Assert.Equal(ComparisonTargetType.Jupiter, MyStaticObject.CurrentCompTargetType);
-        Assert.Equal(100f, MyStaticObject.ZoomSensitivity, 2);
+        Assert.Equal(10f, MyStaticObject.ZoomSensitivity, 2);
+        Run("click SettingButton");
+        Assert.Equal("Jupiter", TextIn("SettingCompTargetDropdown"));
+        Assert.Equal("10.0", TextOf("ZoomSensitivityText"));
+        Run("choose SettingCompTargetDropdown 1");
+        Assert.Equal(ComparisonTargetType.Earth, MyStaticObject.CurrentCompTargetType);
     }
 
     [Fact]
