@@ -331,6 +331,8 @@ public class PlanetStatusViewer : MonoBehaviour
     public void OnClickChangeComparedTarget()
     {
         int target = MyStaticObject.CurrentCompTargetType == ComparisonTargetType.Jupiter ? 1 : 0;
+        // Called directly, since the dropdown may already show the target (set in the settings
+        // panel) and would then fire nothing.
         this.ChangedValue4ComparisonTarget(target);
         this.compTargetDropdown.value = target;
     }

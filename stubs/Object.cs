@@ -299,17 +299,20 @@ namespace UnityEngine
                 if (value != null)
                 {
                     value.children.Add(this);
+                    Quaternion back = Quaternion.Inverse(value.rotation);
+                    Vector3 scl = value.lossyScale;
+                    Vector3 unscale = new Vector3(1f / scl.x, 1f / scl.y, 1f / scl.z);
+                    localPos = Vector3.Scale(unscale, back * (worldPos - value.position));
+                    localRot = back * worldRot;
+                    localScl = Vector3.Scale(unscale, worldScl);
                 }
                 else
                 {
                     Engine.roots.Add(gameObject);
+                    localPos = worldPos;
+                    localRot = worldRot;
+                    localScl = worldScl;
                 }
-                Quaternion back = Quaternion.Inverse(value == null ? Quaternion.identity : value.rotation);
-                Vector3 scl = value == null ? Vector3.one : value.lossyScale;
-                Vector3 local = back * (worldPos - (value == null ? Vector3.zero : value.position));
-                localPos = new Vector3(local.x / scl.x, local.y / scl.y, local.z / scl.z);
-                localRot = back * worldRot;
-                localScl = new Vector3(worldScl.x / scl.x, worldScl.y / scl.y, worldScl.z / scl.z);
             }
         }
 
