@@ -150,7 +150,14 @@ public class CSVManager
                 // header.
                 if (dic.ContainsKey(s))
                 {
-                    itemValues = itemValues + dic[s] + ",";
+                    // A value with a comma or a quote is quoted, each quote doubled, as ConvertCSV
+                    // reads it.
+                    string value = dic[s];
+                    if (value.Contains(",") || value.Contains("\""))
+                    {
+                        value = "\"" + value.Replace("\"", "\"\"") + "\"";
+                    }
+                    itemValues = itemValues + value + ",";
                 }
                 else
                 {

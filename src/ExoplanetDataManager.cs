@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// 惑星カタログのデータを管理するクラス
@@ -174,11 +175,11 @@ public class StarData
         // stringならそのまま入れる
         name = exoplanetDic["star_name"];
         // Empty or unparsable numbers become -1, which the rest of the code reads as unknown.
-        // float.TryParse follows the current culture's decimal separator.
-        distance_pc = float.TryParse(exoplanetDic["star_distance"], out i) ? i : -1f;
-        mass = float.TryParse(exoplanetDic["star_mass"], out i) ? i : -1f;
-        radius = float.TryParse(exoplanetDic["star_radius"], out i) ? i : -1f;
-        surfaceTemp = float.TryParse(exoplanetDic["star_teff"], out i) ? i : -1f;
+        // Numbers are read with the invariant culture, as the files use a decimal point.
+        distance_pc = float.TryParse(exoplanetDic["star_distance"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        mass = float.TryParse(exoplanetDic["star_mass"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        radius = float.TryParse(exoplanetDic["star_radius"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        surfaceTemp = float.TryParse(exoplanetDic["star_teff"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
         spType = exoplanetDic["star_sp_type"];
     }
 }
@@ -228,17 +229,17 @@ public class PlanetData
 
         // stringならそのまま入れる
         name = exoplanetDic["# name"];
-        mass = float.TryParse(exoplanetDic["mass"], out i) ? i : -1f;
-        radius = float.TryParse(exoplanetDic["radius"], out i) ? i : -1f;
-        calculatedTemp = float.TryParse(exoplanetDic["temp_calculated"], out i) ? i : -1f;
-        measuredTemp = float.TryParse(exoplanetDic["temp_measured"], out i) ? i : -1f;
-        orbitalPeriod = float.TryParse(exoplanetDic["orbital_period"], out i) ? i : -1f;
-        semiMajorAxis = float.TryParse(exoplanetDic["semi_major_axis"], out i) ? i : -1f;
-        eccentricity = float.TryParse(exoplanetDic["eccentricity"], out i) ? i : -1f;
+        mass = float.TryParse(exoplanetDic["mass"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        radius = float.TryParse(exoplanetDic["radius"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        calculatedTemp = float.TryParse(exoplanetDic["temp_calculated"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        measuredTemp = float.TryParse(exoplanetDic["temp_measured"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        orbitalPeriod = float.TryParse(exoplanetDic["orbital_period"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        semiMajorAxis = float.TryParse(exoplanetDic["semi_major_axis"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        eccentricity = float.TryParse(exoplanetDic["eccentricity"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
         // lambda_angle fills the longitude of the ascending node.
-        lon4AscendingNode = float.TryParse(exoplanetDic["lambda_angle"], out i) ? i : -1f;
-        inclination = float.TryParse(exoplanetDic["inclination"], out i) ? i : -1f;
-        omega = float.TryParse(exoplanetDic["omega"], out i) ? i : -1f;
+        lon4AscendingNode = float.TryParse(exoplanetDic["lambda_angle"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        inclination = float.TryParse(exoplanetDic["inclination"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        omega = float.TryParse(exoplanetDic["omega"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
         discovered = exoplanetDic["discovered"];
 
         isDwarfPlanet = false;      // Defaultはfalseにしておく

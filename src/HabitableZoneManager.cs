@@ -63,10 +63,11 @@ public class HabitableZoneManager : MonoBehaviour {
             for (int num = 0; num < vertexList.Count - 2; num++)
             {
                 // Every three consecutive vertices form one triangle, so the strip fills the band
-                // between the two circles.
+                // between the two circles. Odd triangles take their last two in turn, so that all
+                // wind the same way and none is culled.
                 triangleList.Add(num);
-                triangleList.Add(num + 1);
-                triangleList.Add(num + 2);
+                triangleList.Add(num % 2 == 0 ? num + 1 : num + 2);
+                triangleList.Add(num % 2 == 0 ? num + 2 : num + 1);
             }
 
             // Joins the last pair back to vertex 0.

@@ -81,7 +81,9 @@ public class OperatorSystem : MonoBehaviour
             // Converts days per second back to years. For example, 365.2425 days per second
             // becomes 1 year per second.
             MyStaticObject.YearPerSecond = value / MyStaticObject.EarthOrbitPeriod;
-            inputTimeScale_Year_Second.text = (value / MyStaticObject.EarthOrbitPeriod).ToString("F2");
+            // Unrounded, as Start shows it, so a small rate such as one day per second doesn't read
+            // as 0.00.
+            inputTimeScale_Year_Second.text = (value / MyStaticObject.EarthOrbitPeriod).ToString();
         }
     }
 }

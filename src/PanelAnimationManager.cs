@@ -63,10 +63,12 @@ public class PanelAnimationManager : MonoBehaviour
 
     /// <summary>
     /// Always starts from the closed rectangle, so a panel that is already open visibly re-grows.
-    /// The coroutine requires this object to be active.
+    /// The coroutine requires this object to be active. A running animation is stopped first, so a
+    /// close still under way can't hide the reopened panel.
     /// </summary>
     public void OpenWindow()
     {
+        StopAllCoroutines();
         StartCoroutine(MoveWindow(this.closeAncherMax, this.closeAncherMin,
             this.openAncherMax, this.openAncherMin,
             this.openInterval, false));
@@ -74,9 +76,11 @@ public class PanelAnimationManager : MonoBehaviour
 
     /// <summary>
     /// Always starts from the open rectangle. The panel is deactivated when the animation finishes.
+    /// A running animation is stopped first.
     /// </summary>
     public void CloseWindow()
     {
+        StopAllCoroutines();
         StartCoroutine(MoveWindow(this.openAncherMax, this.openAncherMin,
             this.closeAncherMax, this.closeAncherMin,
             this.closeInterval, true));

@@ -191,7 +191,11 @@ public class PlanetaryOrbit : MonoBehaviour {
     private void movePlanet()
     {
         // 公転周期を使って惑星の動かす速さを設定する
-        nDegree += (365.2425f / pData.orbitalPeriod) * MyStaticObject.YearPerSecond * 360f * Time.deltaTime;   // 角速度ωはθを時間で微分したのもので、（Δθ / Δt）で求める
+        // An unknown (-1) or zero period leaves the planet still.
+        if (pData.orbitalPeriod > 0f)
+        {
+            nDegree += (365.2425f / pData.orbitalPeriod) * MyStaticObject.YearPerSecond * 360f * Time.deltaTime;   // 角速度ωはθを時間で微分したのもので、（Δθ / Δt）で求める
+        }
 
         // 0 ~ 360の範囲におさめる
         nDegree = (nDegree % 360 + 360) % 360;

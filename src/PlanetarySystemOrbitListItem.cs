@@ -144,10 +144,12 @@ public class PlanetarySystemOrbitListItem : MonoBehaviour
     }
 
     /// <summary>
-    /// The StarSystem is destroyed first; the panel then destroys this item's own GameObject.
+    /// A shown habitable zone is hidden first, which resets the HZ name and colour. The StarSystem
+    /// is destroyed next; the panel then destroys this item's own GameObject.
     /// </summary>
     public void OnClickRemoveItemButton()
     {
+        HideHabitableZone();
         Destroy(starSystem.gameObject);
         starSystem = null;
         MyStaticObject.StaticPlanetarySystemOrbitList.RemoveOrbitItem(this);

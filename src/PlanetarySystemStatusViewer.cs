@@ -393,10 +393,12 @@ public class PlanetarySystemStatusViewer : MonoBehaviour
             }
         }else
         {
-            // In remove mode the star is assumed to be pinned, so GetItem is expected to return an
-            // item.
+            // The orbit list's own Remove may have taken the star out already; then there is no item.
             PlanetarySystemOrbitListItem item =  MyStaticObject.StaticPlanetarySystemOrbitList.GetItem(starData);
-            item.OnClickRemoveItemButton();
+            if (item != null)
+            {
+                item.OnClickRemoveItemButton();
+            }
             addButtonText.text = GetAddButtonTitle(true);
             isAddButtonFunc = true;
 
@@ -405,7 +407,16 @@ public class PlanetarySystemStatusViewer : MonoBehaviour
                 thisPlanetarySystemSRPanel.SetActiveAddListChecker(false);
             }
 
-            MyStaticObject.StaticDialogWindow.ViewDialogWindow("リストから外しました。");
+            switch (MyStaticObject.CurrentLanguageType)
+            {
+                case LanguageType.Japanese:
+                    MyStaticObject.StaticDialogWindow.ViewDialogWindow("リストから外しました。");
+                    break;
+
+                case LanguageType.English:
+                    MyStaticObject.StaticDialogWindow.ViewDialogWindow("Removed from the list.");
+                    break;
+            }
         }
     }
 

@@ -91,7 +91,12 @@ public class StarSystem : MonoBehaviour{
     {
         
 
-        // One material per call, shared by every planet of this system, dwarf planets included.
+        // One material per call, shared by every planet of this system, dwarf planets included; the
+        // previous one is destroyed.
+        if (planetMat != null)
+        {
+            Destroy(planetMat);
+        }
         planetMat = new Material(basicPlanetMat);
         planetMat.color = color;
         orbitColor = color;

@@ -222,5 +222,14 @@ namespace UnityEngine
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
+
+        /// <summary>
+        /// The shortest turn from current to target, in degrees within -180..180.
+        /// </summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = ((target - current) % 360f + 360f) % 360f;
+            return delta > 180f ? delta - 360f : delta;
+        }
     }
 }

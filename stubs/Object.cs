@@ -223,6 +223,17 @@ namespace UnityEngine
                 routine.stopped = true;
             }
         }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine co in Engine.routines)
+            {
+                if (co.owner == this)
+                {
+                    co.stopped = true;
+                }
+            }
+        }
     }
 
     public class Transform : Component

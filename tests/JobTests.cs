@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -43,6 +44,22 @@ public class JobTests : ViewerTest
         Assert.Equal(-1f, ogle.surfaceTemp);
         Assert.Equal(-1f, ogle.planets[0].eccentricity);
         Assert.Equal("2005", ogle.planets[0].discovered);
+
+        // A culture with a decimal comma reads the file's decimal points alike.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            MyStaticObject.StaticExoplanetData.LoadExplanetCSV();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+        Assert.Equal(0.31f, stars.Find(s => s.name == "GJ 581").mass);
     }
 
     [Fact]
@@ -52,7 +69,7 @@ public class JobTests : ViewerTest
         List<string> keys = new List<string> { "name", "note", "count" };
         List<Dictionary<string, string>> rows = new List<Dictionary<string, string>>
         {
-            new Dictionary<string, string> { { "name", "Kepler-11" }, { "note", "\"six, \"\"packed\"\"\"" }, { "count", "6" } },
+            new Dictionary<string, string> { { "name", "Kepler-11" }, { "note", "six, \"packed\"" }, { "count", "6" } },
             new Dictionary<string, string> { { "name", "Sun" } },
         };
 
@@ -128,6 +145,15 @@ public class JobTests : ViewerTest
             }
         }
         Assert.NotEqual(0, orbits);
+
+        // An unknown or zero period keeps the planet still at the start of its orbit.
+        foreach (float period in new[] { -1f, 0f })
+        {
+            PlanetaryOrbit orbit = UnityEngine.Object.Instantiate(earth.GetComponent<PlanetaryOrbit>(), Vector3.zero, Quaternion.identity);
+            orbit.Init(new PlanetData { name = "X", semiMajorAxis = 1f, orbitalPeriod = period, eccentricity = 0f });
+            Run("wait 0.5");
+            Assert.Equal(1.1f, Child(orbit.gameObject, "Planet").transform.localPosition.x, 3);
+        }
     }
 
     [Fact]
@@ -139,7 +165,7 @@ public class JobTests : ViewerTest
         Assert.Equal("730.48", Get<InputField>("DayPerSecondField").text);
         Run("type DayPerSecondField 182.62125");
         Assert.Equal(0.5f, MyStaticObject.YearPerSecond, 4);
-        Assert.Equal("0.50", Get<InputField>("YearPerSecondField").text);
+        Assert.Equal("0.5", Get<InputField>("YearPerSecondField").text);
     }
 
     [Fact]
@@ -168,6 +194,12 @@ public class JobTests : ViewerTest
             Assert.Equal(28.5f, pivot.localEulerAngles.y, 1);
             Run("click SearchCloseButton", "click OrbitListCloseButton", "click SettingCloseButton");
         }
+
+        // A view that starts tilted up keeps its tilt.
+        Scene.Build();
+        Host.Find("CameraPivot").transform.localEulerAngles = new Vector3(-10f, 0f, 0f);
+        Run("wait 0.1");
+        Assert.Equal(350f, Host.Find("CameraPivot").transform.localEulerAngles.x, 1);
     }
 
     [Fact]
@@ -248,6 +280,10 @@ public class JobTests : ViewerTest
         Run("click RefineButton", "type NameField ", "click RefineDecideButton", "click SearchResultPanel(Clone)#2", "click AddButton",
             "click SearchResultPanel(Clone)#4", "click AddButton", "click OrbitListButton", "click SelectButton#1", "click AddButton");
         Assert.True(Child(Host.Find("SearchResultPanel(Clone)#4"), "AddedMark").activeSelf);
+
+        // Remove after the orbit list has taken the system out puts the button back to Add.
+        Run("click AddButton", "click RemoveButton#2", "click AddButton");
+        Assert.Equal("リストに追加", TextOf("AddButtonText"));
     }
 
     [Fact]
@@ -354,6 +390,14 @@ public class JobTests : ViewerTest
         Assert.Equal(722, zone.GetComponent<MeshFilter>().mesh.vertices.Length);
         Assert.Equal("TRAPPIST-1", TextOf("HZNameText"));
         Assert.Equal(new Color(1f, 0f, 0f), Get<Image>("HZColorImage").color);
+        // Every triangle of the ring faces the same way.
+        Vector3[] v = zone.GetComponent<MeshFilter>().mesh.vertices;
+        int[] t = zone.GetComponent<MeshFilter>().mesh.triangles;
+        for (int i = 0; i < t.Length; i += 3)
+        {
+            Vector3 a = v[t[i]], b = v[t[i + 1]], c = v[t[i + 2]];
+            Assert.True((b.x - a.x) * (c.z - a.z) - (b.z - a.z) * (c.x - a.x) > -1e-7f);
+        }
 
         // A shown zone takes its system's new colour on the operator too.
         Run("click ColorButton#1", "click CyanSwatch", "click ColorDecideButton");

@@ -68,9 +68,10 @@ namespace MyScript.Camera
             if (GetComponent<Rigidbody>())
                 GetComponent<Rigidbody>().freezeRotation = true;
 
-            // Starts from the current rotation so the first frame does not snap the view.
+            // Starts from the current rotation so the first frame does not snap the view. The pitch
+            // is taken within ±180, so a slight upward tilt (an euler X near 360) stays small.
             rotationX = transform.localEulerAngles.y;
-            rotationY = -transform.localEulerAngles.x;
+            rotationY = -Mathf.DeltaAngle(0f, transform.localEulerAngles.x);
         }
         public void InitAngleY()
         {
