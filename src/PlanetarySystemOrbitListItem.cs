@@ -61,7 +61,7 @@ public class PlanetarySystemOrbitListItem : MonoBehaviour
         starData = sData;
         planetarySystemNameText.text = sData.name;
 
-        starSystem = Instantiate(starSystemPrefab, Vector3.zero, Quaternion.identity) as StarSystem;
+        starSystem = Instantiate(starSystemPrefab, Vector3.zero, Quaternion.identity);
         starSystem.Init(sData);
 
         colorSet = MyStaticObject.StaticColorVariation.GetInitialColor();

@@ -120,7 +120,7 @@ public class PlanetarySystemOrbitListPanel : MonoBehaviour
     {
         if (itemList.Count < maxItemListCount)
         {
-            PlanetarySystemOrbitListItem item = Instantiate(basicOrbitItem, transform.position, Quaternion.identity) as PlanetarySystemOrbitListItem;
+            PlanetarySystemOrbitListItem item = Instantiate(basicOrbitItem, transform.position, Quaternion.identity);
             contentsManager.AddContents(item.GetComponent<RectTransform>());
             item.Init(sData);
             itemList.Add(item);

@@ -212,7 +212,7 @@ public class PlanetarySystemStatusViewer : MonoBehaviour
         foreach(PlanetData planet in starData.planets)
         {
             
-            PlanetItemPanel pip = Instantiate(basicPlanetItemPanelPrefab, transform.position, Quaternion.identity) as PlanetItemPanel;
+            PlanetItemPanel pip = Instantiate(basicPlanetItemPanelPrefab, transform.position, Quaternion.identity);
             pip.SetPlanetData(planet);
             planetItemList.Add(pip);
 

@@ -55,7 +55,7 @@ public class RandomStarSystem : MonoBehaviour {
                 currentViewStarSystem = null;
             }
 
-            currentViewStarSystem = Instantiate(starSystemPrefab, transform.position, transform.rotation) as StarSystem;
+            currentViewStarSystem = Instantiate(starSystemPrefab, transform.position, transform.rotation);
             // At least one star must fall in the planet count range; an empty list makes this
             // index fail.
             currentViewStarSystem.Init(searchStarData[num]);

@@ -75,7 +75,7 @@ public class SearchPlanetarySystem : MonoBehaviour
         this.contentsManager.Init(this.StartAncherMin, this.StartAncherMax, this.SearchResultPanelGapPos);
         for (int i = 0; i < SearchPlanetarySystem.maxSRPanelCount; i++)
         {
-            SearchResultPanel searchResultPanel = Instantiate(this.basicSerachResultPanel, this.transform.position, Quaternion.identity) as SearchResultPanel;
+            SearchResultPanel searchResultPanel = Instantiate(this.basicSerachResultPanel, this.transform.position, Quaternion.identity);
             searchResultPanel.ClearResultOfPlanetarySystem();
             this.searchResultPanelList.Add(searchResultPanel);
             this.contentsManager.AddContents(searchResultPanel.GetComponent<RectTransform>(), false);

@@ -207,7 +207,7 @@ public class StarSystem : MonoBehaviour{
             // Planets without an inclination use this tilt instead.
             p.provisionalInclination = incline;
 
-            GameObject porb = Instantiate(planetaryOrbitPrefab, transform.position, transform.rotation) as GameObject;
+            GameObject porb = Instantiate(planetaryOrbitPrefab, transform.position, transform.rotation);
             porb.name = p.name;
             // Parented so the rotation set above applies to the orbit.
             porb.transform.parent = transform;
