@@ -82,7 +82,7 @@ public class PlanetaryOrbit : MonoBehaviour {
             // Kepler's third law with the period in days: 365.2425 days gives 1, and four times
             // that gives 16^(1/3) ≈ 2.52.
             provisionalPData.semiMajorAxis = Mathf.Pow(
-                Mathf.Pow(pData.orbitalPeriod, 2) / Mathf.Pow(365.2425f,2),0.33333333333333f);
+                Mathf.Pow(pData.orbitalPeriod, 2) / Mathf.Pow(MyStaticObject.EarthOrbitPeriod,2),0.33333333333333f);
         }
         
 
@@ -194,7 +194,7 @@ public class PlanetaryOrbit : MonoBehaviour {
         // An unknown (-1) or zero period leaves the planet still.
         if (pData.orbitalPeriod > 0f)
         {
-            nDegree += (365.2425f / pData.orbitalPeriod) * MyStaticObject.YearPerSecond * 360f * Time.deltaTime;   // 角速度ωはθを時間で微分したのもので、（Δθ / Δt）で求める
+            nDegree += (MyStaticObject.EarthOrbitPeriod / pData.orbitalPeriod) * MyStaticObject.YearPerSecond * 360f * Time.deltaTime;   // 角速度ωはθを時間で微分したのもので、（Δθ / Δt）で求める
         }
 
         // 0 ~ 360の範囲におさめる

@@ -139,11 +139,11 @@ public class PlanetarySystemStatusViewer : MonoBehaviour
             // clamped to ±20; e.g. 0.5 gives -4, 3 gives 6.
             if (starData.mass > 1f)
             {
-                targetAngle = Mathf.Clamp(starData.mass * 2, -20f, 20f);
+                targetAngle = Mathf.Clamp(starData.mass * massDegree, -20f, 20f);
             }
             else
             {
-                targetAngle = Mathf.Clamp(-1f / starData.mass * 2, -20f, 20f);
+                targetAngle = Mathf.Clamp(-1f / starData.mass * massDegree, -20f, 20f);
             }
             scaleFulcrumRT.localEulerAngles = new Vector3(0, 0, targetAngle);
         }
