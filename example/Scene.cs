@@ -203,7 +203,7 @@ public static class Scene
         Set(start, "dialogPanelInfos", infos, "activePanel", startPanel.gameObject);
 
         // The editor's steps before the scene was saved.
-        data.LoadExplanetCSV();
+        data.LoadExoplanetCSV();
         Call(search, "InitList");
         Call(colorPanel, "InitButtonColors");
         solar.loadStarSystemCSV();

@@ -57,7 +57,7 @@ public class ExoplanetDataManager : MonoBehaviour
     /// CSVからデータをロードする
     /// </summary>
     [ContextMenu("CSVファイルから惑星のデータをロード")]
-    public void LoadExplanetCSV()
+    public void LoadExoplanetCSV()
     {
         // starDatasをリセットする
         starDatas.Clear();

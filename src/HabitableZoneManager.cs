@@ -60,14 +60,14 @@ public class HabitableZoneManager : MonoBehaviour {
             List<int> triangleList = new List<int>();
 
             // その点を結ぶ
-            for (int num = 0; num < vertexList.Count - 2; num++)
+            for (int vertexIndex = 0; vertexIndex < vertexList.Count - 2; vertexIndex++)
             {
                 // Every three consecutive vertices form one triangle, so the strip fills the band
                 // between the two circles. Odd triangles take their last two in turn, so that all
                 // wind the same way and none is culled.
-                triangleList.Add(num);
-                triangleList.Add(num % 2 == 0 ? num + 1 : num + 2);
-                triangleList.Add(num % 2 == 0 ? num + 2 : num + 1);
+                triangleList.Add(vertexIndex);
+                triangleList.Add(vertexIndex % 2 == 0 ? vertexIndex + 1 : vertexIndex + 2);
+                triangleList.Add(vertexIndex % 2 == 0 ? vertexIndex + 2 : vertexIndex + 1);
             }
 
             // Joins the last pair back to vertex 0.

@@ -30,7 +30,7 @@ public class MyStaticObject
     public static PlanetarySystemOrbitListPanel StaticPlanetarySystemOrbitList;
     public static SearchPlanetarySystem StaticSearchPlanetarySystem;
     public static PlanetarySystemStatusViewer StaticPSSViewer;
-    public static PlanetStatusViewer StaticPlanetStatucViewer;
+    public static PlanetStatusViewer StaticPlanetStatusViewer;
     public static ChangeOrbitColorPanelManager StaticChangeOCPManager;
 
     public static MyColorVariation StaticColorVariation;

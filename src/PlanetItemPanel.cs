@@ -37,22 +37,22 @@ public class PlanetItemPanel : MonoBehaviour
 
     private void InitPlanetData()
     {
-        float massDegate = 1f;
-        float radiusDegata = 1f;
+        float massFactor = 1f;
+        float radiusFactor = 1f;
         string unitStr = "<size=9>j</size>";
 
         switch (MyStaticObject.CurrentCompTargetType)
         {
             case ComparisonTargetType.Jupiter:
-                massDegate = 1f;
-                radiusDegata = 1f;
+                massFactor = 1f;
+                radiusFactor = 1f;
                 unitStr = "<size=9>j</size>";
                 break;
             case ComparisonTargetType.Earth:
                 // Jupiter to Earth factors: 1 Jupiter mass is 317.83 Earth masses, 1 Jupiter
                 // radius 11.209 Earth radii; e.g. 0.1 Mj shows 31.78 ME.
-                massDegate = 317.83f;
-                radiusDegata = 11.209f;
+                massFactor = 317.83f;
+                radiusFactor = 11.209f;
                 unitStr = "<size=9>E</size>";
                 break;
         }
@@ -60,7 +60,7 @@ public class PlanetItemPanel : MonoBehaviour
         // Zero or negative values mean unknown in the data.
         if (planetData.mass > 0f)
         {
-            planetMassText.text = (planetData.mass * massDegate).ToString("F2") + "M" + unitStr;
+            planetMassText.text = (planetData.mass * massFactor).ToString("F2") + "M" + unitStr;
         }
         else
         {
@@ -69,7 +69,7 @@ public class PlanetItemPanel : MonoBehaviour
 
         if (planetData.radius > 0f)
         {
-            planetRadiusText.text = (planetData.radius * radiusDegata).ToString("F2") + "R" + unitStr;
+            planetRadiusText.text = (planetData.radius * radiusFactor).ToString("F2") + "R" + unitStr;
         }
         else
         {
@@ -87,7 +87,7 @@ public class PlanetItemPanel : MonoBehaviour
 
     public void SelectPlanet()
     {
-        MyStaticObject.StaticPlanetStatucViewer.SetActiveViewer(true);
-        MyStaticObject.StaticPlanetStatucViewer.SetPlanetDate(planetData);
+        MyStaticObject.StaticPlanetStatusViewer.SetActiveViewer(true);
+        MyStaticObject.StaticPlanetStatusViewer.SetPlanetData(planetData);
     }
 }

@@ -62,12 +62,12 @@ public class PlanetStatusViewer : MonoBehaviour
     /// </summary>
     private readonly Vector2 StartAncherMin = new Vector2(0, -0.07f);
     private readonly Vector2 StartAncherMax = new Vector2(1, -0.01f);
-    private readonly Vector2 PlanetPanelGapPod = new Vector2(0, -0.1f);
+    private readonly Vector2 PlanetPanelGapPos = new Vector2(0, -0.1f);
 
     // Use this for initialization
     void Awake()
     {
-        MyStaticObject.StaticPlanetStatucViewer = this;
+        MyStaticObject.StaticPlanetStatusViewer = this;
     }
 
     void Start()
@@ -119,7 +119,7 @@ public class PlanetStatusViewer : MonoBehaviour
     /// Shows pData. A value of zero or below counts as unknown, and is shown as placeholder text
     /// with an idle animation.
     /// </summary>
-    public void SetPlanetDate(PlanetData pData)
+    public void SetPlanetData(PlanetData pData)
     {
         this.planetData = pData;
         planetNameText.text = pData.name;
@@ -342,7 +342,7 @@ public class PlanetStatusViewer : MonoBehaviour
         // The global target is updated first, because both of the calls that follow read it.
         MyStaticObject.SetCurrentCompTargetType(num);
         this.ChangeTargetPlanet();
-        this.SetPlanetDate(this.planetData);
+        this.SetPlanetData(this.planetData);
     }
 
     public void AccessLink()

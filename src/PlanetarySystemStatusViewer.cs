@@ -66,7 +66,7 @@ public class PlanetarySystemStatusViewer : MonoBehaviour
     
     private readonly Vector2 StartAncherMin = new Vector2(0f, -0.13f);
     private readonly Vector2 StartAncherMax = new Vector2(1f, -0.07f);
-    private readonly Vector2 PlanetPanelGapPod = new Vector2(0f, -0.1f);
+    private readonly Vector2 PlanetPanelGapPos = new Vector2(0f, -0.1f);
 
 
     // Use this for initialization
@@ -87,7 +87,7 @@ public class PlanetarySystemStatusViewer : MonoBehaviour
         panelAnimManager.SetPanel(panel);
         panel.SetActive(false);
 
-        contentsManager.Init(StartAncherMin, StartAncherMax, PlanetPanelGapPod);
+        contentsManager.Init(StartAncherMin, StartAncherMax, PlanetPanelGapPos);
     }
 	
 	// Update is called once per frame

@@ -27,7 +27,7 @@ public class RandomStarSystem : MonoBehaviour {
     private List<StarData> searchStarData = new List<StarData>();
 
     // ポインタ
-    private int num = 0;
+    private int starIndex = 0;
 
     // タイマー
     private float timer = 0f;
@@ -58,10 +58,10 @@ public class RandomStarSystem : MonoBehaviour {
             currentViewStarSystem = Instantiate(starSystemPrefab, transform.position, transform.rotation);
             // At least one star must fall in the planet count range; an empty list makes this
             // index fail.
-            currentViewStarSystem.Init(searchStarData[num]);
+            currentViewStarSystem.Init(searchStarData[starIndex]);
 
             // 次
-            num = (num + 1) % searchStarData.Count;
+            starIndex = (starIndex + 1) % searchStarData.Count;
 
             timer = interval;
         }

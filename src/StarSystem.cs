@@ -254,10 +254,10 @@ public class StarSystem : MonoBehaviour{
 
         // 惑星のリストに保存する
         int j = 0;
-        foreach (Dictionary<string, string> exoplanetDic2 in itemList)
+        foreach (Dictionary<string, string> planetDic in itemList)
         {
             // CSV内での区切り
-            if(exoplanetDic2["# name"] == "# dwarf planet")
+            if(planetDic["# name"] == "# dwarf planet")
             {
                 // dwarfPlanetIndex becomes the number of planets before the marker row; the marker
                 // row itself is not added.
@@ -265,7 +265,7 @@ public class StarSystem : MonoBehaviour{
                 continue;
             }
 
-            PlanetData planetData = new PlanetData(exoplanetDic2);
+            PlanetData planetData = new PlanetData(planetDic);
 
             // 惑星が属する恒星に惑星データを代入
             starData.planets.Add(planetData);

@@ -53,7 +53,7 @@ public class JobTests : ViewerTest
         CultureInfo.CurrentCulture = comma;
         try
         {
-            MyStaticObject.StaticExoplanetData.LoadExplanetCSV();
+            MyStaticObject.StaticExoplanetData.LoadExoplanetCSV();
         }
         finally
         {
