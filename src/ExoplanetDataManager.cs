@@ -77,7 +77,7 @@ public class ExoplanetDataManager : MonoBehaviour
     /// <param name="csvTextAsset"></param>
     private void LoadCSV(TextAsset csvTextAsset)
     {
-        List<Dictionary<string, string>> itemList = new List<Dictionary<string, string>>();
+        List<Dictionary<string, string>> itemList;
 
         CSVManager csvm = new CSVManager();
         // csvファイルを読み込んでいく

@@ -238,7 +238,7 @@ public class StarSystem : MonoBehaviour{
     public void loadStarSystemCSV()
     {
         // 惑星のリストを作る
-        List<Dictionary<string, string>> itemList = new List<Dictionary<string, string>>();
+        List<Dictionary<string, string>> itemList;
 
         // リソースから読み込み
         CSVManager csvm = new CSVManager();
