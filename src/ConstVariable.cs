@@ -9,7 +9,7 @@ public class ConstVariable
     public const string UnknownText_jp = "不明";
 
     /// <summary>
-    /// Starts in English. The shown code never switches it to UnknownText_jp.
+    /// Starts in English. Nothing switches it to UnknownText_jp.
     /// </summary>
     public static string UnknownText = UnknownText_en;
 }

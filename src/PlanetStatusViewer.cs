@@ -58,7 +58,7 @@ public class PlanetStatusViewer : MonoBehaviour
     private ComparisonTargetType currentCompTargetType;
 
     /// <summary>
-    /// These layout values are not used anywhere in the shown code.
+    /// These layout values are not used anywhere.
     /// </summary>
     private readonly Vector2 StartAncherMin = new Vector2(0, -0.07f);
     private readonly Vector2 StartAncherMax = new Vector2(1, -0.01f);

@@ -6,10 +6,13 @@ using UnityEngine.UI;
 //
 //  惑星系観覧窓
 //
+/// <summary>
+/// Planetary system viewer: shows one star's figures and a panel per planet.
+/// </summary>
 public class PlanetarySystemStatusViewer : MonoBehaviour
 {
     /// <summary>
-    /// Planetary system viewer: shows one star's figures and a panel per planet.
+    /// Degrees of tilt per solar mass.
     /// </summary>
     private const float massDegree = 2f;
 
@@ -133,7 +136,6 @@ public class PlanetarySystemStatusViewer : MonoBehaviour
         if (starData.mass > 0f)
         {
             starWeightText.text = starData.mass.ToString("F2") + " M<size=9>sun</size>";
-            // berance's fourchette.
             float targetAngle = 0f;
             // Balance tilt: mass above 1 tilts by 2 degrees per solar mass, below 1 by -2/mass,
             // clamped to ±20; e.g. 0.5 gives -4, 3 gives 6.
@@ -150,7 +152,7 @@ public class PlanetarySystemStatusViewer : MonoBehaviour
         else
         {
             starWeightText.text = ConstVariable.UnknownText;
-            // or animation.
+            // Unknown: the balance rocks instead.
             unknownMassAnimCoroutine = StartCoroutine(UnknownStarMassAnimation());
         }
 
