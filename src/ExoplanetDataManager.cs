@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Globalization;
 
 /// <summary>
 /// 惑星カタログのデータを管理するクラス
@@ -170,16 +169,14 @@ public class StarData
     {
 
         // Every listed column must exist in the row, or the indexer throws.
-        float i = -1f;
 
         // stringならそのまま入れる
         name = exoplanetDic["star_name"];
         // Empty or unparsable numbers become -1, which the rest of the code reads as unknown.
-        // Numbers are read with the invariant culture, as the files use a decimal point.
-        distance_pc = float.TryParse(exoplanetDic["star_distance"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
-        mass = float.TryParse(exoplanetDic["star_mass"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
-        radius = float.TryParse(exoplanetDic["star_radius"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
-        surfaceTemp = float.TryParse(exoplanetDic["star_teff"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        distance_pc = StaticMethod.ParseFloatOrUnknown(exoplanetDic["star_distance"]);
+        mass = StaticMethod.ParseFloatOrUnknown(exoplanetDic["star_mass"]);
+        radius = StaticMethod.ParseFloatOrUnknown(exoplanetDic["star_radius"]);
+        surfaceTemp = StaticMethod.ParseFloatOrUnknown(exoplanetDic["star_teff"]);
         spType = exoplanetDic["star_sp_type"];
     }
 }
@@ -225,21 +222,20 @@ public class PlanetData
     {
         // Missing numbers become -1. The name column's header is "# name", and every listed column
         // is required.
-        float i = -1f;
 
         // stringならそのまま入れる
         name = exoplanetDic["# name"];
-        mass = float.TryParse(exoplanetDic["mass"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
-        radius = float.TryParse(exoplanetDic["radius"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
-        calculatedTemp = float.TryParse(exoplanetDic["temp_calculated"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
-        measuredTemp = float.TryParse(exoplanetDic["temp_measured"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
-        orbitalPeriod = float.TryParse(exoplanetDic["orbital_period"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
-        semiMajorAxis = float.TryParse(exoplanetDic["semi_major_axis"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
-        eccentricity = float.TryParse(exoplanetDic["eccentricity"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        mass = StaticMethod.ParseFloatOrUnknown(exoplanetDic["mass"]);
+        radius = StaticMethod.ParseFloatOrUnknown(exoplanetDic["radius"]);
+        calculatedTemp = StaticMethod.ParseFloatOrUnknown(exoplanetDic["temp_calculated"]);
+        measuredTemp = StaticMethod.ParseFloatOrUnknown(exoplanetDic["temp_measured"]);
+        orbitalPeriod = StaticMethod.ParseFloatOrUnknown(exoplanetDic["orbital_period"]);
+        semiMajorAxis = StaticMethod.ParseFloatOrUnknown(exoplanetDic["semi_major_axis"]);
+        eccentricity = StaticMethod.ParseFloatOrUnknown(exoplanetDic["eccentricity"]);
         // lambda_angle fills the longitude of the ascending node.
-        lon4AscendingNode = float.TryParse(exoplanetDic["lambda_angle"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
-        inclination = float.TryParse(exoplanetDic["inclination"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
-        omega = float.TryParse(exoplanetDic["omega"], NumberStyles.Float, CultureInfo.InvariantCulture, out i) ? i : -1f;
+        lon4AscendingNode = StaticMethod.ParseFloatOrUnknown(exoplanetDic["lambda_angle"]);
+        inclination = StaticMethod.ParseFloatOrUnknown(exoplanetDic["inclination"]);
+        omega = StaticMethod.ParseFloatOrUnknown(exoplanetDic["omega"]);
         discovered = exoplanetDic["discovered"];
 
         isDwarfPlanet = false;      // Defaultはfalseにしておく

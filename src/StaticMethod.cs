@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Shared helper methods with no state.
@@ -26,5 +27,15 @@ public class StaticMethod
         {
             return 0;
         }
+    }
+
+    /// <summary>
+    /// The number in text, read with the invariant culture as the CSV files use a decimal point.
+    /// Empty or unparsable text gives -1, which the rest of the code reads as unknown.
+    /// </summary>
+    public static float ParseFloatOrUnknown(string text)
+    {
+        float value;
+        return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : -1f;
     }
 }
